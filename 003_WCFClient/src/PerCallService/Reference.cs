@@ -1,0 +1,29 @@
+namespace WCFClient.PerCallService {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://echo-samples.example/wcf/example/instancing", ConfigurationName="WCFClient.PerCallService.IEchoService")]
+    public interface IEchoService {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
+        string Echo(string msg);
+    }
+}
+
+namespace WCFClient.PerSessionService {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://echo-samples.example/wcf/example/instancing", ConfigurationName="WCFClient.PerSessionService.IEchoService")]
+    public interface IEchoService {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
+        string Echo(string msg);
+    }
+}
+
+namespace WCFClient.SingleService {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://echo-samples.example/wcf/example/instancing", ConfigurationName="WCFClient.SingleService.IEchoService")]
+    public interface IEchoService {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
+        string Echo(string msg);
+    }
+}
