@@ -6,7 +6,7 @@ namespace WCFService
     /// All three services share this contract and namespace; only their instancing behaviour
     /// differs.
     /// </summary>
-    [ServiceContract(Namespace = "http://instancing-demo.example/wcf/example/instancing")]
+    [ServiceContract(Namespace = "http://echo-samples.example/wcf/example/instancing")]
     public interface IEchoService
     {
         [OperationContract]

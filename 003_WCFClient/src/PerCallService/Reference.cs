@@ -6,6 +6,18 @@ namespace WCFClient.PerCallService {
         [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
         string Echo(string msg);
     }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    public partial class EchoServiceClient : System.ServiceModel.ClientBase<WCFClient.PerCallService.IEchoService>, WCFClient.PerCallService.IEchoService {
+        
+        public EchoServiceClient() {
+        }
+        
+        public string Echo(string msg) {
+            return base.Channel.Echo(msg);
+        }
+    }
 }
 
 namespace WCFClient.PerSessionService {
@@ -16,6 +28,18 @@ namespace WCFClient.PerSessionService {
         [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
         string Echo(string msg);
     }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    public partial class EchoServiceClient : System.ServiceModel.ClientBase<WCFClient.PerSessionService.IEchoService>, WCFClient.PerSessionService.IEchoService {
+        
+        public EchoServiceClient() {
+        }
+        
+        public string Echo(string msg) {
+            return base.Channel.Echo(msg);
+        }
+    }
 }
 
 namespace WCFClient.SingleService {
@@ -25,5 +49,17 @@ namespace WCFClient.SingleService {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://echo-samples.example/wcf/example/instancing/IEchoService/Echo", ReplyAction="http://echo-samples.example/wcf/example/instancing/IEchoService/EchoResponse")]
         string Echo(string msg);
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    public partial class EchoServiceClient : System.ServiceModel.ClientBase<WCFClient.SingleService.IEchoService>, WCFClient.SingleService.IEchoService {
+        
+        public EchoServiceClient() {
+        }
+        
+        public string Echo(string msg) {
+            return base.Channel.Echo(msg);
+        }
     }
 }
