@@ -14,15 +14,15 @@ namespace InstancingTests
     /// </summary>
     static class Programs
     {
-        static readonly string OutputFolder = Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/'));
+        // the same configuration as this test project's: bin/<Configuration>/net10.0
+        static readonly string Configuration = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
 
         static string Exe(string folder, string name)
         {
             var root = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "Instancing.slnx")))
                 root = root.Parent;
-            // the same configuration as this test project's: bin/<Configuration>/net48
-            return Path.Combine(root.FullName, folder, "bin", Path.GetFileName(OutputFolder), "net48", name + ".exe");
+            return Path.Combine(root.FullName, folder, "bin", Configuration, "net48", name + ".exe");
         }
 
         public static string[] Lines(string output) =>
