@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 
 namespace RemotingLibrary
 {
@@ -22,10 +23,10 @@ namespace RemotingLibrary
 
         public string Echo(string msg)
         {
-            // Unsynchronized increment; concurrent callers sharing one instance may lose counts.
-            _CallCount++;
+            // Concurrent callers share this one instance, so the count is taken atomically.
+            int callCount = Interlocked.Increment(ref _CallCount);
 
-            Console.WriteLine("SingletonObject::Echo Invoked... call count = {0}", _CallCount);
+            Console.WriteLine("SingletonObject::Echo Invoked... call count = {0}", callCount);
 
             return "You send, " + msg;
         }
